@@ -1,0 +1,41 @@
+// Stand-in for MiniJSON, over System.Text.Json: Deserialize gives Dictionary<string,object>,
+// List<object>, string, long, double, bool or null, and null for text that is not JSON.
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json;
+
+namespace MiniJSON
+{
+	public static class Json
+	{
+		public static object Deserialize(string json)
+		{
+			try
+			{
+				using (JsonDocument document = JsonDocument.Parse(json))
+				{
+					return Convert(document.RootElement);
+				}
+			}
+			catch (JsonException)
+			{
+				return null;
+			}
+		}
+
+		static object Convert(JsonElement e)
+		{
+			long l;
+			switch (e.ValueKind)
+			{
+				case JsonValueKind.Object: return e.EnumerateObject().ToDictionary(p => p.Name, p => Convert(p.Value));
+				case JsonValueKind.Array: return e.EnumerateArray().Select(Convert).ToList();
+				case JsonValueKind.String: return e.GetString();
+				case JsonValueKind.Number: return e.TryGetInt64(out l) ? (object)l : e.GetDouble();
+				case JsonValueKind.True: return true;
+				case JsonValueKind.False: return false;
+				default: return null;
+			}
+		}
+	}
+}
