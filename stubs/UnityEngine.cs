@@ -70,6 +70,11 @@ namespace UnityEngine
 			return components.OfType<T>().FirstOrDefault();
 		}
 
+		public T[] GetComponents<T>() where T : Component
+		{
+			return components.OfType<T>().ToArray();
+		}
+
 		public T AddComponent<T>() where T : Component
 		{
 			return (T)AddComponent(typeof(T));

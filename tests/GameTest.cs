@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 // Each test gets its own persistentDataPath (its prefs and database copies) and the game's
@@ -8,9 +9,16 @@ using UnityEngine;
 public abstract class GameTest : IDisposable
 {
 	protected readonly string dir = Path.Combine(Path.GetTempPath(), "cet-test-" + Guid.NewGuid().ToString("N"));
+	protected readonly Host host = new Host(TextWriter.Null);
+
+	static GameTest()
+	{
+		Scenes.Register();
+	}
 
 	protected GameTest()
 	{
+		Engine.quit = false;
 		Application.dataPath = AppContext.BaseDirectory.TrimEnd('/');
 		Application.persistentDataPath = dir;
 		Directory.CreateDirectory(dir);
@@ -22,6 +30,18 @@ public abstract class GameTest : IDisposable
 		StaticManager.words = new List<Words>();
 		Time.timeScale = 1;
 	}
+
+	// Loads the scene, then runs the example's commands, a frame after each.
+	protected void Play(string scene, params string[] commands)
+	{
+		if (scene != null) host.Load(scene);
+		foreach (string command in commands) host.Do(command);
+	}
+
+	protected static string Text(string name) { return GameObject.Find(name).GetComponent<UILabel>().text; }
+	protected static string SpriteName(string name) { return GameObject.Find(name).GetComponent<UISprite>().spriteName; }
+	protected static bool Shown(string name) { return GameObject.Find(name) != null; }
+	protected static int Count(string name) { return Engine.AllObjects().Count(g => g.name == name && g.activeInHierarchy); }
 
 	public void Dispose()
 	{
