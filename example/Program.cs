@@ -18,6 +18,12 @@ public static class Program
 		Application.persistentDataPath = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH")
 			?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".cet-words");
 		Directory.CreateDirectory(Application.persistentDataPath);
+		// The game's web services: the stand-in server, in-process, unless WWW_REDIRECT points elsewhere.
+		if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("WWW_REDIRECT")))
+		{
+			WordServer server = new WordServer(Path.Combine(Application.dataPath, "assets"));
+			Environment.SetEnvironmentVariable("WWW_REDIRECT", server.Start(WordServer.FreePort()));
+		}
 		Scenes.Register();
 
 		Host host = new Host(Console.Out);

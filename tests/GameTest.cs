@@ -11,9 +11,12 @@ public abstract class GameTest : IDisposable
 	protected readonly string dir = Path.Combine(Path.GetTempPath(), "cet-test-" + Guid.NewGuid().ToString("N"));
 	protected readonly Host host = new Host(TextWriter.Null);
 
+	protected static readonly WordServer server = new WordServer(Path.Combine(AppContext.BaseDirectory, "assets"));
+
 	static GameTest()
 	{
 		Scenes.Register();
+		Environment.SetEnvironmentVariable("WWW_REDIRECT", server.Start(WordServer.FreePort()));
 	}
 
 	protected GameTest()
