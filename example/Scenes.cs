@@ -200,6 +200,7 @@ public static class Scenes
 		for (int i = 0; i < 7; i++)
 		{
 			study.m_ExerciseExplain[i] = Label("Choice" + (i + 1), study.m_WordButtonWindow);
+			study.m_ExerciseExplain[i].AddComponent<ExerciseExplainClick>();
 		}
 		study.m_niceOhNo = Sprite("NiceOhNo", quiz, "", false);
 		GameObject right = study.m_rightShow = Animated("RightShow", quiz);
@@ -256,6 +257,7 @@ public static class Scenes
 		for (int i = 0; i < 20; i++)
 		{
 			buttons.m_WordExplain[i] = Label("Button" + (i + 1), window);
+			buttons.m_WordExplain[i].AddComponent<WordButtonClick>();
 		}
 		return window;
 	}

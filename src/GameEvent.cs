@@ -101,6 +101,8 @@ public class GameEvent : MonoBehaviour {
 	
 	void GamePassEnd(){
 		m_buttonMove = true;
+		DestroyGameButton();
+		InstantiateWordButton();
 	}
 	
 	// 静止按钮（道具）的响应
@@ -109,7 +111,7 @@ public class GameEvent : MonoBehaviour {
 			m_motionlessUseAmount+=1;
 			m_motionlessAmount.GetComponent<UILabel>().text = (int.Parse(m_motionlessAmount.GetComponent<UILabel>().text)-1).ToString();
 			if (int.Parse(m_motionlessAmount.GetComponent<UILabel>().text)<=0){
-				m_motionlessIcon.GetComponent<UISprite>().spriteName = "跳过无@2x";
+				m_motionlessIcon.GetComponent<UISprite>().spriteName = "静止无@2x";
 			}
 			m_buttonMove = false;
 		}
@@ -147,7 +149,7 @@ public class GameEvent : MonoBehaviour {
 			m_drainHealth.animation.Play("UseHealthAnimation_2");
 			m_healthAmount.GetComponent<UILabel>().text = (int.Parse(m_healthAmount.GetComponent<UILabel>().text)-1).ToString();
 			if (int.Parse(m_healthAmount.GetComponent<UILabel>().text)<=0){
-				m_healthIcon.GetComponent<UISprite>().spriteName = "跳过无@2x";
+				m_healthIcon.GetComponent<UISprite>().spriteName = "生命无@2x";
 			}
 		}
 	}
@@ -282,7 +284,7 @@ public class GameEvent : MonoBehaviour {
 		else if (int.Parse(m_scoreShow.GetComponent<UILabel>().text)>=1400&&int.Parse(m_scoreShow.GetComponent<UILabel>().text)<1600){
 			points = "3";
 		}
-		else if (int.Parse(m_scoreShow.GetComponent<UILabel>().text)>=1800){
+		else if (int.Parse(m_scoreShow.GetComponent<UILabel>().text)>=1600){
 			points = "4";
 		}
 		else{

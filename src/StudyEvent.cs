@@ -660,9 +660,8 @@ public class StudyEvent : MonoBehaviour
                 m_wordListPanel.transform.localPosition = new Vector3(0, 52.43f, 0);
                 m_wordListPanel.GetComponent<UIPanel>().clipOffset = new Vector2(0, -60);
                 db = GetComponent<dbAccess>();
-                // The page number passed here is the already decremented label minus one more.
-                // Going from label 3 to 2 reads database page 1.
-                StaticManager.words = db.AndroidForgetWordRead(PlayerPrefs.GetString("vocabulary_book", "CET4") + ".db", "ForgetWord", int.Parse(m_currentPage.GetComponent<UILabel>().text) - 1);
+                // The page read is the already decremented label, the page shown.
+                StaticManager.words = db.AndroidForgetWordRead(PlayerPrefs.GetString("vocabulary_book", "CET4") + ".db", "ForgetWord", int.Parse(m_currentPage.GetComponent<UILabel>().text));
                 int i = 0;
                 for (int j = 0; j < StaticManager.words.Count; j++)
                 {
@@ -698,8 +697,8 @@ public class StudyEvent : MonoBehaviour
         {
             db = GetComponent<dbAccess>();
             StaticManager.words = db.AndroidForgetWordRead(PlayerPrefs.GetString("vocabulary_book", "CET4") + ".db", "ForgetWord", int.Parse(m_currentPage.GetComponent<UILabel>().text) + 1);
-            // The page is only moved on when the next read returns more than one word.
-            if (StaticManager.words.Count > 1)
+            // The page is only moved on when the next read returns any word.
+            if (StaticManager.words.Count > 0)
             {
                 m_currentPage.GetComponent<UILabel>().text = (int.Parse(m_currentPage.GetComponent<UILabel>().text) + 1).ToString();
                 foreach (Transform child in m_ItemParent.transform)

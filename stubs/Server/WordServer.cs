@@ -75,6 +75,7 @@ public class WordServer
 			HttpListenerContext context;
 			try { context = listener.GetContext(); }
 			catch (HttpListenerException) { return; }
+			Console.Error.WriteLine("server: " + context.Request.Url.PathAndQuery);
 			byte[] body;
 			try
 			{
