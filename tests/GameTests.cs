@@ -123,6 +123,21 @@ public class GameTests : GameTest
 	}
 
 	[Fact]
+	public void ALevelEndedUnderAThousandIsLost()
+	{
+		StartLevel(1);
+		for (int i = 0; i < 20; i++)
+		{
+			Play(null, "wait 17");
+			AnswerRight(1);
+		}
+		Assert.Equal(new[] { "400", "lose" }, new[] { Text("SuccessScore"), SpriteName("WinOrLose") });
+		Assert.False(Shown("SuccessOneStar"));
+		Assert.Equal("failEnd", GameObject.Find("Empty").GetComponent<AudioSource>().clip.name);
+		Assert.Equal("", PlayerPrefs.GetString("nouser_passlevel"));
+	}
+
+	[Fact]
 	public void TryingAgainRestartsAndBackGoesToTheLevels()
 	{
 		StartLevel(1);
@@ -133,5 +148,9 @@ public class GameTests : GameTest
 		Play(null, "call GameEvent.PassItemClick", "call GameEvent.GameToLevel");
 		Assert.True(Shown("LevelWindow") && !Shown("GameWindow"));
 		Assert.Equal(0, Count("WordButtonWindow(Clone)"));
+		Play(null, "click 1", "key escape");
+		Assert.True(Shown("LevelWindow") && !Shown("GameWindow"));
+		Play(null, "key escape");
+		Assert.False(Shown("LevelWindow"));
 	}
 }

@@ -8,7 +8,7 @@ public class ServerTests : GameTest
 	[Fact]
 	public void TheRankingListsTheBestTenAndTheUsersPlace()
 	{
-		Play("Ranking");
+		Play("Begin", "call BeginEvent.BeginToRanking");
 		Assert.Equal("0名", Text("MyRank"));
 		Assert.False(Shown("MyScore") || Shown("Loading"));
 		Assert.Equal(10, Count("Rank(Clone)"));
