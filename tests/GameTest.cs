@@ -44,6 +44,10 @@ public abstract class GameTest : IDisposable
 	protected static string Text(string name) { return GameObject.Find(name).GetComponent<UILabel>().text; }
 	protected static string SpriteName(string name) { return GameObject.Find(name).GetComponent<UISprite>().spriteName; }
 	protected static bool Shown(string name) { return GameObject.Find(name) != null; }
+	// The labels of an object's children, in order.
+	protected static string[] ChildTexts(string parent) { return GameObject.Find(parent).transform.Cast<Transform>().Select(c => c.GetComponent<UILabel>().text).ToArray(); }
+	// Whether each level button shows its lock, from level 1.
+	protected static bool[] Locks() { return GameObject.Find("LevelButtons").transform.Cast<Transform>().Select(b => b.FindChild("LockSprite").gameObject.activeSelf).ToArray(); }
 	protected static int Count(string name) { return Engine.AllObjects().Count(g => g.name == name && g.activeInHierarchy); }
 
 	public void Dispose()

@@ -17,14 +17,9 @@ public class GameTests : GameTest
 	}
 
 	// A button whose meaning is not the word's.
-	static string WrongChoice(string parent, string right)
+	static string WrongChoice()
 	{
-		return GameObject.Find(parent).transform.Cast<Transform>().Select(b => b.GetComponent<UILabel>().text).First(t => t != "" && t != right);
-	}
-
-	static bool Locked(int level)
-	{
-		return GameObject.Find("LevelButtons").transform.Cast<Transform>().ElementAt(level - 1).FindChild("LockSprite").gameObject.activeSelf;
+		return ChildTexts("WordButtonWindow(Clone)").First(t => t != "" && t != StaticManager.GameCorrectExplain);
 	}
 
 	[Fact]
@@ -32,7 +27,7 @@ public class GameTests : GameTest
 	{
 		StartLevel(1);
 		Assert.Equal("abandon", Text("Word"));
-		Assert.True(GameObject.Find("WordButtonWindow(Clone)").transform.Cast<Transform>().Count(b => b.GetComponent<UILabel>().text == StaticManager.GameCorrectExplain) >= 2);
+		Assert.True(ChildTexts("WordButtonWindow(Clone)").Count(t => t == StaticManager.GameCorrectExplain) >= 2);
 		Play(null, "wait 9");
 		AnswerRight(1);
 		Assert.Equal("50", Text("Score"));
@@ -55,7 +50,7 @@ public class GameTests : GameTest
 		Assert.Equal("success", GameObject.Find("Empty").GetComponent<AudioSource>().clip.name);
 		Assert.Equal("2", PlayerPrefs.GetString("nouser_passlevel"));
 		Play(null, "call GameEvent.GameSuccessToBegin");
-		Assert.True(!Locked(2) && Locked(3));
+		Assert.True(!Locks()[1] && Locks()[2]);
 	}
 
 	[Fact]
@@ -90,7 +85,7 @@ public class GameTests : GameTest
 		PlayerPrefs.SetString("nouser_passlevel", "2");
 		StartLevel(2);
 		AnswerRight(1);
-		Play(null, "click " + WrongChoice("WordButtonWindow(Clone)", StaticManager.GameCorrectExplain));
+		Play(null, "click " + WrongChoice());
 		Assert.Equal("UseHealthAnimation_1", GameObject.Find("LoseWindow").animation.playedClip);
 		Assert.Equal(new[] { "100", "3" }, new[] { Text("LoseScore"), Text("LoseHealth") });
 		Play(null, "call GameEvent.ContinueGame", "call GameEvent.ContinueGame", "call GameEvent.ContinueGame", "call GameEvent.ContinueGame");
@@ -116,7 +111,7 @@ public class GameTests : GameTest
 		Play(null, "call GameEvent.PassItemClick");
 		Assert.Equal(new[] { "ability", "2", "1/20" }, new[] { Text("Word"), Text("PassAmount"), Text("WordCount") });
 		Assert.Equal(1, Count("WordButtonWindow(Clone)"));
-		Assert.True(GameObject.Find("WordButtonWindow(Clone)").transform.Cast<Transform>().Count(b => b.GetComponent<UILabel>().text == StaticManager.GameCorrectExplain) >= 2);
+		Assert.True(ChildTexts("WordButtonWindow(Clone)").Count(t => t == StaticManager.GameCorrectExplain) >= 2);
 		Play(null, "call GameEvent.ButtonMotionless", "call GameEvent.PassItemClick", "call GameEvent.ButtonMotionless", "call GameEvent.PassItemClick", "call GameEvent.PassItemClick");
 		Assert.Equal(new[] { "absence", "0", "跳过无@2x" }, new[] { Text("Word"), Text("PassAmount"), SpriteName("PassIcon") });
 		Assert.Equal(new[] { "0", "静止无@2x" }, new[] { Text("MotionlessAmount"), SpriteName("MotionlessIcon") });

@@ -4,11 +4,6 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-	static bool[] Locks()
-	{
-		return GameObject.Find("LevelButtons").transform.Cast<Transform>().Select(b => b.FindChild("LockSprite").gameObject.activeSelf).ToArray();
-	}
-
 	[Fact]
 	public void LevelsAreLockedAboveTheGuestsPrefOrTheUsersPassedLevel()
 	{

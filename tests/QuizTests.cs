@@ -18,7 +18,7 @@ public class QuizTests : GameTest
 	public void AQuizCountsWrongAnswersUpToItsStatisticsThenGoesToTheGame()
 	{
 		StartQuiz("1");
-		string[] choices = GameObject.Find("Choices").transform.Cast<Transform>().Select(c => c.GetComponent<UILabel>().text).ToArray();
+		string[] choices = ChildTexts("Choices");
 		Assert.Equal(new[] { "abandon", "1/20" }, new[] { Text("ExerciseWord"), Text("ExerciseCount") });
 		Assert.Equal(7, choices.Count(c => c != ""));
 		Assert.Contains(StaticManager.ExerciseCorrectExplain, choices);
