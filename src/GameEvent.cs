@@ -101,6 +101,10 @@ public class GameEvent : MonoBehaviour {
 	
 	void GamePassEnd(){
 		m_buttonMove = true;
+		// 最后一个单词没有下一个，重新生成它的解释
+		if (StaticManager.explain.Count == 0){
+			StaticManager.CorrectExplainProbability();
+		}
 		DestroyGameButton();
 		InstantiateWordButton();
 	}

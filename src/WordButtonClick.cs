@@ -8,7 +8,8 @@ public class WordButtonClick : MonoBehaviour {
 		if (GetComponent<UILabel>().text == StaticManager.GameCorrectExplain){
 			game.GameScore();
 			game.m_timeIntervl = 0;
-			if (game.m_wordCount > 20){
+			// 最后一个单词答对后显示完成界面（跳过的单词不计数）
+			if (StaticManager.GameCurrentWord == StaticManager.words[StaticManager.words.Count-1].word){
 				game.WordEndShow();
 			}
 			else{

@@ -118,6 +118,28 @@ public class GameTests : GameTest
 	}
 
 	[Fact]
+	public void ALevelWithAPassedWordEndsOnItsLastWord()
+	{
+		StartLevel(1);
+		Play(null, "call GameEvent.PassItemClick");
+		AnswerRight(19);
+		Assert.Equal("WinAnimation_1", GameObject.Find("EndWindow").animation.playedClip);
+		Assert.Equal(new[] { "win", "使用1次" }, new[] { SpriteName("WinOrLose"), Text("PassUse") });
+	}
+
+	[Fact]
+	public void ThePassUsedOnTheLastWordLeavesItAnswerable()
+	{
+		StartLevel(1);
+		AnswerRight(19);
+		Play(null, "call GameEvent.PassItemClick");
+		Assert.Equal(new[] { "adapt", "20/20", "2" }, new[] { Text("Word"), Text("WordCount"), Text("PassAmount") });
+		Assert.Contains(StaticManager.GameCorrectExplain, ChildTexts("WordButtonWindow(Clone)"));
+		AnswerRight(1);
+		Assert.Equal(new[] { "win", "使用1次" }, new[] { SpriteName("WinOrLose"), Text("PassUse") });
+	}
+
+	[Fact]
 	public void ALevelEndedUnderAThousandIsLost()
 	{
 		StartLevel(1);
