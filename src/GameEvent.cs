@@ -206,6 +206,10 @@ public class GameEvent : MonoBehaviour {
 		yield return www;
 		
 		Dictionary<string, object> jsonObject = Json.Deserialize(www.text) as Dictionary<string, object>;
+		// 请求失败时保留原来的道具数量
+		if (jsonObject == null){
+			yield break;
+		}
 		m_healthAmount.GetComponent<UILabel>().text = jsonObject["health"].ToString();
 		m_passAmount.GetComponent<UILabel>().text = jsonObject["pass"].ToString();
 		m_motionlessAmount.GetComponent<UILabel>().text = jsonObject["motionless"].ToString();
@@ -305,6 +309,10 @@ public class GameEvent : MonoBehaviour {
 		yield return wwwPoints;
 		
 		Dictionary<string, object> jsonObjects = Json.Deserialize(wwwPoints.text) as Dictionary<string, object>;
+		// 上传失败时没有结果可读
+		if (jsonObjects == null){
+			yield break;
+		}
 		Debug.Log(jsonObjects["result"]);
 		
 		if (jsonObjects["result"].ToString()=="1"){
@@ -379,6 +387,9 @@ public class GameEvent : MonoBehaviour {
 	
 	// 点击确认按钮再次挑战关卡
 	public void GameSuccessToAgain() {
+		m_healthIcon.GetComponent<UISprite>().spriteName = "生命有@2x";
+		m_passIcon.GetComponent<UISprite>().spriteName = "跳过有@2x";
+		m_motionlessIcon.GetComponent<UISprite>().spriteName = "静止有@2x";
 		m_buttonMove = true;
 		m_gameWindow.SetActive(false);
 		DestroyGameButton();

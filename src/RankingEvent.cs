@@ -27,6 +27,11 @@ public class RankingEvent : MonoBehaviour {
 		WWW www = new WWW(url);
 		yield return www;
 		Dictionary<string, object> jsonObjects = Json.Deserialize(www.text) as Dictionary<string, object>;
+		// 请求失败或返回的不是JSON时不显示排行，收起加载图标
+		if (jsonObjects == null){
+			m_loadingIcon.SetActive(false);
+			yield break;
+		}
 		Debug.Log(jsonObjects["sort"]);
 		m_ranking.GetComponent<UILabel>().text = jsonObjects["sort"]+"名";
 		m_score.GetComponent<UILabel>().text = StaticManager.userScore;

@@ -447,9 +447,7 @@ public class StudyEvent : MonoBehaviour
     //读取在线生词本的单词及翻译
     private IEnumerator ReadForgetWord(int page)
     {
-        // The shared list is cleared before the download, so anything reading words during the
-        // wait sees an empty list.
-        StaticManager.words.Clear();
+        // The shared list keeps the words shown until a new page replaces them.
         m_syncLoading.SetActive(true);
         // The server is asked for 20 words per page, matching the 20-row LIMIT used for local
         // paging.
@@ -458,7 +456,16 @@ public class StudyEvent : MonoBehaviour
         yield return wwwWord;
         XmlDocument xmlDoc = new XmlDocument();
         xmlDoc.XmlResolver = null;
-        xmlDoc.LoadXml(wwwWord.text);
+        // A failed request or a body that is not XML ends the read and hides the loading overlay.
+        try
+        {
+            xmlDoc.LoadXml(wwwWord.text);
+        }
+        catch (XmlException)
+        {
+            m_syncLoading.SetActive(false);
+            yield break;
+        }
         XmlNodeList nodeList = xmlDoc.SelectNodes("response/row");
         string totalPage = xmlDoc.SelectSingleNode("response/totalPage").InnerText;
         m_totalPage.GetComponent<UILabel>().text = "/ " + totalPage;
@@ -474,7 +481,15 @@ public class StudyEvent : MonoBehaviour
             yield return wwwPron;
             XmlDocument xmlPron = new XmlDocument();
             xmlPron.XmlResolver = null;
-            xmlPron.LoadXml(wwwPron.text);
+            try
+            {
+                xmlPron.LoadXml(wwwPron.text);
+            }
+            catch (XmlException)
+            {
+                m_syncLoading.SetActive(false);
+                yield break;
+            }
             XmlNodeList nodeListPron = xmlPron.SelectNodes("dict/ps");
             XmlNodeList nodeListAudio = xmlPron.SelectNodes("dict/pron");
             XmlNodeList nodeListPos = xmlPron.SelectNodes("dict/pos");
@@ -545,11 +560,11 @@ public class StudyEvent : MonoBehaviour
             cet.remember = 2;
             lect.Add(cet);
         }
-        StaticManager.words = lect;
-        // A page past the server's total leaves the list empty and does not redraw or change the
-        // page label.
+        // A page past the server's total leaves the words and rows shown and the page label as
+        // they are.
         if (int.Parse(totalPage) >= page)
         {
+            StaticManager.words = lect;
             // Each page is written to the local table only the first time it is fetched in a sync,
             // tracked by local_page, so paging back and forth does not add rows twice.
             if (PlayerPrefs.GetInt("local_page", 0) < page)
@@ -881,7 +896,8 @@ public class StudyEvent : MonoBehaviour
                 i++;
             }
             // A UITable is added to lay out the sentence items, which are all created at the
-            // origin.
+            // origin; the previous word's UITable goes, so only one is left.
+            Destroy(m_sentenceParent.GetComponent<UITable>());
             m_sentenceParent.AddComponent<UITable>();
         }
     }

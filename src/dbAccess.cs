@@ -401,18 +401,19 @@ public class dbAccess : MonoBehaviour {
 	/// <summary>
 	/// On first use of a name, the database is copied out of the Android package assets into
 	/// persistentDataPath, since SQLite needs a real file. Later calls reuse that copy, so changes
-	/// persist across runs.
+	/// persist across runs. An empty file, left by a failed load, is no copy and is loaded again.
 	/// </summary>
 	public void OpenDB(string p){
 
 		string filepath = Application.persistentDataPath + "/" + p;  
-		if(!File.Exists(filepath)){  
+		if(!File.Exists(filepath) || new FileInfo(filepath).Length == 0){  
 
 			WWW www = new WWW ("jar:file://" + Application.dataPath + "!/assets/" + p);  
 			// The bytes are written only after the load completes.
 			while(!www.isDone) { } 
 
 			File.WriteAllBytes(filepath, www.bytes);  
+			www.Dispose();
 			
 		}  
 		connection = "URI=file:" + filepath;  

@@ -343,6 +343,7 @@ namespace UnityEngine
 		public string error;
 		public AudioClip audioClip;
 		public bool isDone { get { return true; } }
+		public void Dispose() { }	// nothing native is held
 
 		public WWW(string url)
 		{
@@ -470,6 +471,8 @@ namespace UnityEngine
 			keys.Clear();
 			foreach (Object o in destroyQueue.ToList())
 			{
+				Component c = o as Component;
+				if (c != null) c.gameObject.components.Remove(c);
 				GameObject g = o as GameObject;
 				if (g == null) continue;
 				if (g.transform.parent != null) g.transform.parent.children.Remove(g.transform);

@@ -41,6 +41,14 @@ public abstract class GameTest : IDisposable
 		foreach (string command in commands) host.Do(command);
 	}
 
+	// Runs the steps with the game's servers out of reach.
+	protected static void Offline(Action steps)
+	{
+		string server = Environment.GetEnvironmentVariable("WWW_REDIRECT");
+		Environment.SetEnvironmentVariable("WWW_REDIRECT", "http://127.0.0.1:" + WordServer.FreePort());
+		try { steps(); } finally { Environment.SetEnvironmentVariable("WWW_REDIRECT", server); }
+	}
+
 	protected static string Text(string name) { return GameObject.Find(name).GetComponent<UILabel>().text; }
 	protected static string SpriteName(string name) { return GameObject.Find(name).GetComponent<UISprite>().spriteName; }
 	protected static bool Shown(string name) { return GameObject.Find(name) != null; }

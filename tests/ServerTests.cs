@@ -17,6 +17,10 @@ public class ServerTests : GameTest
 		Play("Ranking");
 		Assert.Equal("2名", Text("MyRank"));
 		Assert.True(Shown("MyScore"));
+		// no answer: the spinner goes and no ranks show
+		Offline(() => Play("Ranking"));
+		Assert.False(Shown("Loading"));
+		Assert.Equal(0, Count("Rank(Clone)"));
 	}
 
 	[Fact]
@@ -55,6 +59,11 @@ public class ServerTests : GameTest
 		Assert.Equal(20, LocalForgetWords(1).Length);
 		Play(null, "call StudyEvent.ForgetWordNextPage");
 		Assert.Equal("2", Text("CurrentPage"));
+		// past the server's last page, or with no answer, the page shown keeps its words
+		Play(null, "call StudyEvent.ForgetWordNextPage");
+		Offline(() => Play(null, "call StudyEvent.ForgetWordPreviousPage"));
+		Assert.False(Shown("SyncLoading"));
+		Assert.Equal(new[] { "2", "alternative" }, new[] { Text("CurrentPage"), StaticManager.words.Single().word });
 		Play(null, "click alternative");
 		Assert.Equal("alternative", LocalForgetWords(2).Single());
 		Assert.Equal("[ɔːl'tɜːnətɪv]", Text("Phonetics"));
