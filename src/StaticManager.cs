@@ -30,99 +30,97 @@ public class StaticManager : MonoBehaviour
     static public bool studyToGame = false;
     static public List<string> CutOutDef(string str)
     {
-        string st = string.Empty;
-        int a = 0;
+        string prefix = string.Empty;
         
-        List<string> newStringList = new List<string>();
-        List<string> strList = new List<string>();
-        int b = 0, c = 0, d = 0, e = 0;
+        List<string> meanings = new List<string>();
+        List<string> segments = new List<string>();
+        int lastAt = 0, lastSemicolon = 0, atCount = 0, meaningCount = 0;
         // Each chunk ending in '@' becomes a segment; text after the last '@' is not kept unless
         // the string has no '@' at all.
-        char[] word = str.ToCharArray();
-        for (int i = 0; i < word.Length; i++)
+        char[] chars = str.ToCharArray();
+        for (int i = 0; i < chars.Length; i++)
         {
-            if (word[i] == '@')
+            if (chars[i] == '@')
             {
-                d++;
+                atCount++;
                 
-                if (d == 1)
+                if (atCount == 1)
                 {
-                    strList.Add(str.Substring(0, i));
+                    segments.Add(str.Substring(0, i));
                 }
                 else
                 {
-                    strList.Add(str.Substring(b + 1, i - b - 1));
+                    segments.Add(str.Substring(lastAt + 1, i - lastAt - 1));
                 }
-                b = i;
+                lastAt = i;
             }
         }
         // With no '@' the whole string is treated as one segment.
-        if(strList.Count <= 0)
+        if(segments.Count <= 0)
         {
-            strList.Add(str);
+            segments.Add(str);
         }
-        if (strList.Count > 0)
+        if (segments.Count > 0)
         {
-            for (int y = 0; y < strList.Count; y++)
+            for (int y = 0; y < segments.Count; y++)
             {
-                char[] word_1 = strList[y].ToCharArray();
+                char[] segmentChars = segments[y].ToCharArray();
                 // Within a segment, '+' marks a prefix and the full-width '；' ends each meaning;
                 // text after the last '；' is not returned.
-                for (int j = 0; j < word_1.Length; j++)
+                for (int j = 0; j < segmentChars.Length; j++)
                 {
-                    if(word_1[j] == '+')
+                    if(segmentChars[j] == '+')
                     {
                         
-                        // st keeps the text before the latest '+', and it is not reset between
+                        // prefix keeps the text before the latest '+', and it is not reset between
                         // segments. Example: "n.+apple；fruit；" yields "n. apple" and "n.fruit".
-                        st = strList[y].Substring(0, j).Replace("+", " ");
-                        a = j;
+                        prefix = segments[y].Substring(0, j).Replace("+", " ");
                     }
-                    if (word_1[j] == '；')
+                    if (segmentChars[j] == '；')
                     {
 
-                        e++;
-                        if (e == 1)
+                        meaningCount++;
+                        if (meaningCount == 1)
                         {
                             // The first meaning keeps its own prefix with '+' turned into a space;
-                            // later meanings get st prepended.
-                            newStringList.Add(strList[y].Substring(0, j).Replace("+", " "));
+                            // later meanings get prefix prepended.
+                            meanings.Add(segments[y].Substring(0, j).Replace("+", " "));
                         }
                         else
                         {
-                            newStringList.Add(st + strList[y].Substring(c + 1, j - c - 1));
+                            meanings.Add(prefix + segments[y].Substring(lastSemicolon + 1, j - lastSemicolon - 1));
                         }
-                        c = j;
+                        lastSemicolon = j;
                     }
                 }
-                // c and e restart per segment so the first '；' of each segment is handled as a
-                // first meaning.
-                c = 0;//歸0
-                e = 0;//歸0
+                // lastSemicolon and meaningCount restart per segment so the first '；' of each
+                // segment is handled as a first meaning.
+                lastSemicolon = 0;//歸0
+                meaningCount = 0;//歸0
             }
       
         }
 
         
 
-        return newStringList;
+        return meanings;
     }
 
     static public string CutOutString(string str)
     {
-        char[] word = str.ToCharArray();
-        int a = 0;
-        for (int i = 0; i < word.Length; i++)
+        char[] chars = str.ToCharArray();
+        int cut = 0;
+        for (int i = 0; i < chars.Length; i++)
         {
-            // Cuts at the first full-width '；' or '，'. If neither appears, a stays 0 and the
+            // Cuts at the first full-width '；' or '，'. If neither appears, cut stays 0 and the
             // result is empty.
-            if (word[i] == '；' || word[i] == '，')
+            if (chars[i] == '；' || chars[i] == '，')
             {
-                a = i;
+                cut = i;
                 break;
             }
         }
-        return str.Substring(0, a);
+        return str.Substring(0, cut);
     }
     /// <summary>
     /// Appends to explain and explain_2 without clearing them. With CorrectProbability 10 each list
@@ -134,11 +132,11 @@ public class StaticManager : MonoBehaviour
     {
         for(int i = 0;i < (8 - CorrectProbability/5); i++)
         {
-            int randomNum = Random.Range(0, words.Count);
-            List<string> newString = CutOutDef(words[randomNum].def);
+            int wordIndex = Random.Range(0, words.Count);
+            List<string> meanings = CutOutDef(words[wordIndex].def);
 
-            int random2num = Random.Range(0, newString.Count);
-            explain.Add(newString[random2num]);
+            int meaningIndex = Random.Range(0, meanings.Count);
+            explain.Add(meanings[meaningIndex]);
         }
         for(int i = 0;i < 3; i++)
         {
@@ -152,11 +150,11 @@ public class StaticManager : MonoBehaviour
 
         for (int i = 0; i < (8 - CorrectProbability / 5); i++)
         {
-            int randomNum = Random.Range(0, words.Count);
-            List<string> newString = CutOutDef(words[randomNum].def);
+            int wordIndex = Random.Range(0, words.Count);
+            List<string> meanings = CutOutDef(words[wordIndex].def);
 
-            int random2num = Random.Range(0, newString.Count);
-            explain_2.Add(newString[random2num]);
+            int meaningIndex = Random.Range(0, meanings.Count);
+            explain_2.Add(meanings[meaningIndex]);
         }
         for (int i = 0; i < 3; i++)
         {
@@ -175,17 +173,17 @@ public class StaticManager : MonoBehaviour
         {
             if(GameCurrentWord == words[i].word)
             {
-                List<string> newString = CutOutDef(words[i].def);
+                List<string> meanings = CutOutDef(words[i].def);
 
-                int random2num = Random.Range(0, newString.Count);
-                GameCorrectExplain = newString[random2num];
+                int meaningIndex = Random.Range(0, meanings.Count);
+                GameCorrectExplain = meanings[meaningIndex];
             }
             if (ExerciseCurrentWord == words[i].word)
             {
-                List<string> newString = CutOutDef(words[i].def);
+                List<string> meanings = CutOutDef(words[i].def);
 
-                int random2num = Random.Range(0, newString.Count);
-                ExerciseCorrectExplain = newString[random2num];
+                int meaningIndex = Random.Range(0, meanings.Count);
+                ExerciseCorrectExplain = meanings[meaningIndex];
             }
         }
     }
@@ -198,11 +196,11 @@ public class StaticManager : MonoBehaviour
         exercise.Add(ExerciseCorrectExplain);
         for (int i = 0; i < 6; i++)
         {
-            int randomNum = Random.Range(0, words.Count);
-            List<string> newString = CutOutDef(words[randomNum].def);
+            int wordIndex = Random.Range(0, words.Count);
+            List<string> meanings = CutOutDef(words[wordIndex].def);
 
-            int random2num = Random.Range(0, newString.Count);
-            exercise.Add(newString[random2num]);
+            int meaningIndex = Random.Range(0, meanings.Count);
+            exercise.Add(meanings[meaningIndex]);
         }
     }
 }
