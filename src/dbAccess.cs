@@ -19,7 +19,6 @@ public class dbAccess : MonoBehaviour {
 	private IDbConnection dbcon;
 	private IDbCommand dbcmd;
 	private IDataReader reader;
-	private System.Text.StringBuilder builder;
 
 	/// <summary>
 	/// Returns one column as strings, one entry per row, or an empty list when the table has no
@@ -63,8 +62,7 @@ public class dbAccess : MonoBehaviour {
 		dbcmd = dbcon.CreateCommand ();
 		dbcmd.CommandText = selectTableCommand;
 		reader = dbcmd.ExecuteReader ();
-		String[] values = new String[reader.FieldCount];
-		List<Words> values2 = new List<Words> ();
+		List<Words> words = new List<Words> ();
 		while(reader.Read()){
 			for(int i=0;i<reader.FieldCount;i++){
 				
@@ -74,39 +72,39 @@ public class dbAccess : MonoBehaviour {
 				// column only logs.
 				switch(i){
 				case 0:
-					Words w1 = new Words();
-					w1.word = reader.GetString(i);
-					values2.Add(w1);
+					Words word = new Words();
+					word.word = reader.GetString(i);
+					words.Add(word);
 					break;
 				case 1:
-					values2[values2.Count-1].star =  reader.GetInt32(i);
+					words[words.Count-1].star =  reader.GetInt32(i);
 					break;
 				case 2:
-					values2[values2.Count-1].groups =  reader.GetInt32(i);
+					words[words.Count-1].groups =  reader.GetInt32(i);
 					break;
 				case 3:
-					values2[values2.Count-1].pron1 =  reader.GetString(i);
+					words[words.Count-1].pron1 =  reader.GetString(i);
 					break;
 				case 4:
-					values2[values2.Count-1].def =  reader.GetString(i);
+					words[words.Count-1].def =  reader.GetString(i);
 					break;
 				case 5:
-					values2[values2.Count-1].audio1 =  reader.GetString(i);
+					words[words.Count-1].audio1 =  reader.GetString(i);
 					break;
 				case 6:
-					values2[values2.Count-1].pron2 =  reader.GetString(i);
+					words[words.Count-1].pron2 =  reader.GetString(i);
 					break;
 				case 7:
-					values2[values2.Count-1].audio2 =  reader.GetString(i);
+					words[words.Count-1].audio2 =  reader.GetString(i);
 					break;
 				case 8:
-					values2[values2.Count-1].remember =  reader.GetInt32(i);
+					words[words.Count-1].remember =  reader.GetInt32(i);
 					break;
 				case 9:
-					values2[values2.Count-1].error =  reader.GetInt32(i);
+					words[words.Count-1].error =  reader.GetInt32(i);
 					break;
 				case 10:
-					values2[values2.Count-1].errorcount =  reader.GetInt32(i);
+					words[words.Count-1].errorcount =  reader.GetInt32(i);
 					break;
 				default:
 					Debug.Log("error");
@@ -118,7 +116,7 @@ public class dbAccess : MonoBehaviour {
 		}
 		
 		CloseDB ();
-		return values2;
+		return words;
 	}
 
 	/// <summary>
@@ -131,46 +129,45 @@ public class dbAccess : MonoBehaviour {
 		dbcmd = dbcon.CreateCommand ();
 		dbcmd.CommandText = selectTableCommand;
 		reader = dbcmd.ExecuteReader ();
-		String[] values = new String[reader.FieldCount];
-		List<Words> values2 = new List<Words> ();
+		List<Words> words = new List<Words> ();
 		while(reader.Read()){
 			for(int i=0;i<reader.FieldCount;i++){
 				
 				switch(i){
 				case 0:
-					Words w1 = new Words();
-					w1.word = reader.GetString(i);
-					values2.Add(w1);
+					Words word = new Words();
+					word.word = reader.GetString(i);
+					words.Add(word);
 					break;
 				case 1:
-					values2[values2.Count-1].star =  reader.GetInt32(i);
+					words[words.Count-1].star =  reader.GetInt32(i);
 					break;
 				case 2:
-					values2[values2.Count-1].groups =  reader.GetInt32(i);
+					words[words.Count-1].groups =  reader.GetInt32(i);
 					break;
 				case 3:
-					values2[values2.Count-1].pron1 =  reader.GetString(i);
+					words[words.Count-1].pron1 =  reader.GetString(i);
 					break;
 				case 4:
-					values2[values2.Count-1].def =  reader.GetString(i);
+					words[words.Count-1].def =  reader.GetString(i);
 					break;
 				case 5:
-					values2[values2.Count-1].audio1 =  reader.GetString(i);
+					words[words.Count-1].audio1 =  reader.GetString(i);
 					break;
 				case 6:
-					values2[values2.Count-1].pron2 =  reader.GetString(i);
+					words[words.Count-1].pron2 =  reader.GetString(i);
 					break;
 				case 7:
-					values2[values2.Count-1].audio2 =  reader.GetString(i);
+					words[words.Count-1].audio2 =  reader.GetString(i);
 					break;
 				case 8:
-					values2[values2.Count-1].remember =  reader.GetInt32(i);
+					words[words.Count-1].remember =  reader.GetInt32(i);
 					break;
 				case 9:
-					values2[values2.Count-1].error =  reader.GetInt32(i);
+					words[words.Count-1].error =  reader.GetInt32(i);
 					break;
 				case 10:
-					values2[values2.Count-1].errorcount =  reader.GetInt32(i);
+					words[words.Count-1].errorcount =  reader.GetInt32(i);
 					break;
 				default:
 					Debug.Log("error");
@@ -182,7 +179,7 @@ public class dbAccess : MonoBehaviour {
 		}
 		
 		CloseDB ();
-		return values2;
+		return words;
 	}
 
 	/// <summary>
@@ -206,40 +203,40 @@ public class dbAccess : MonoBehaviour {
 		dbcmd = dbcon.CreateCommand ();
 		dbcmd.CommandText = selectTableCommand;
 		reader = dbcmd.ExecuteReader ();
-		List<Words> values2 = new List<Words> ();
+		List<Words> words = new List<Words> ();
 		while(reader.Read()){
 			// This table has nine columns and no star or groups, so the positions differ from
 			// AndroidReadDatabase.
 			for(int i=0;i<reader.FieldCount;i++){
 				switch(i){
 				case 0:
-					Words w1 = new Words();
-					w1.word = reader.GetString(i);
-					values2.Add(w1);
+					Words word = new Words();
+					word.word = reader.GetString(i);
+					words.Add(word);
 					break;
 				case 1:
-					values2[values2.Count-1].pron1 =  reader.GetString(i);
+					words[words.Count-1].pron1 =  reader.GetString(i);
 					break;
 				case 2:
-					values2[values2.Count-1].def =  reader.GetString(i);
+					words[words.Count-1].def =  reader.GetString(i);
 					break;
 				case 3:
-					values2[values2.Count-1].audio1 =  reader.GetString(i);
+					words[words.Count-1].audio1 =  reader.GetString(i);
 					break;
 				case 4:
-					values2[values2.Count-1].pron2 =  reader.GetString(i);
+					words[words.Count-1].pron2 =  reader.GetString(i);
 					break;
 				case 5:
-					values2[values2.Count-1].audio2 =  reader.GetString(i);
+					words[words.Count-1].audio2 =  reader.GetString(i);
 					break;
 				case 6:
-					values2[values2.Count-1].remember =  reader.GetInt32(i);
+					words[words.Count-1].remember =  reader.GetInt32(i);
 					break;
 				case 7:
-					values2[values2.Count-1].error =  reader.GetInt32(i);
+					words[words.Count-1].error =  reader.GetInt32(i);
 					break;
 				case 8:
-					values2[values2.Count-1].errorcount =  reader.GetInt32(i);
+					words[words.Count-1].errorcount =  reader.GetInt32(i);
 					break;
 				default:
 					Debug.Log("error");
@@ -250,16 +247,16 @@ public class dbAccess : MonoBehaviour {
 			}
 			// These fixed values replace whatever remember, error and errorcount were read from
 			// the row, so every returned word has remember 2 and zero counts.
-			values2[values2.Count-1].star =  0;
-			values2[values2.Count-1].groups =  0;
-			values2[values2.Count-1].remember =  2;
-			values2[values2.Count-1].error =  0;
-			values2[values2.Count-1].errorcount =  0;
+			words[words.Count-1].star =  0;
+			words[words.Count-1].groups =  0;
+			words[words.Count-1].remember =  2;
+			words[words.Count-1].error =  0;
+			words[words.Count-1].errorcount =  0;
 			
 		}
 		
 		CloseDB ();
-		return values2;
+		return words;
 	}
 
 	/// <summary>
@@ -403,12 +400,12 @@ public class dbAccess : MonoBehaviour {
 	/// persistentDataPath, since SQLite needs a real file. Later calls reuse that copy, so changes
 	/// persist across runs. An empty file, left by a failed load, is no copy and is loaded again.
 	/// </summary>
-	public void OpenDB(string p){
+	public void OpenDB(string dbName){
 
-		string filepath = Application.persistentDataPath + "/" + p;  
+		string filepath = Application.persistentDataPath + "/" + dbName;  
 		if(!File.Exists(filepath) || new FileInfo(filepath).Length == 0){  
 
-			WWW www = new WWW ("jar:file://" + Application.dataPath + "!/assets/" + p);  
+			WWW www = new WWW ("jar:file://" + Application.dataPath + "!/assets/" + dbName);  
 			// The bytes are written only after the load completes.
 			while(!www.isDone) { } 
 
@@ -580,16 +577,16 @@ public class dbAccess : MonoBehaviour {
 		dbcmd.CommandText = query;
 		reader = dbcmd.ExecuteReader ();
 		String[] values = new String[reader.FieldCount];
-		ArrayList outPut = new ArrayList();
+		ArrayList output = new ArrayList();
 		while(reader.Read()) {
 			for(int i=0;i<reader.FieldCount; i++) {
-				values[i] = (reader.GetString(i));
+				values[i] = reader.GetString(i);
 			}
 			// The same values array is refilled for every row. Without Clone, every entry would
 			// show the last row.
-			outPut.Add(values.Clone());
+			output.Add(values.Clone());
 		}
-		return outPut;
+		return output;
 	}
 	
 	// Update is called once per frame
