@@ -46,7 +46,7 @@ public class StudyEvent : MonoBehaviour
     public GameObject m_sentenceParent; //包含句子的object
     public GameObject m_loading;    //读取时的加载界面
     public GameObject m_currentWordShow;
-    private int m_currentWrod;  //记录当前练习的单词数量
+    private int m_currentWordNumber;  //记录当前练习的单词数量
     private int m_errorClick;   //练习时单词的错误次数
     public GameObject m_errorListParent;    //错误单词列表界面的父类
     public GameObject m_notConnectWindow;   //没有句子的时候提示添加句子的界面
@@ -206,9 +206,9 @@ public class StudyEvent : MonoBehaviour
     {
         if (PlayerPrefs.GetString("study_sort") == "studysort")
         {
-            dbAccess db1 = GetComponent<dbAccess>();
-            List<Words> strWordsCopy = db1.AndroidReadDatabase(PlayerPrefs.GetString("vocabulary_book", "CET4") + ".db", PlayerPrefs.GetString("vocabulary_book", "CET4"), "groups", StaticManager.Level.ToString());
-            int sortWords;
+            dbAccess db = GetComponent<dbAccess>();
+            List<Words> levelWords = db.AndroidReadDatabase(PlayerPrefs.GetString("vocabulary_book", "CET4") + ".db", PlayerPrefs.GetString("vocabulary_book", "CET4"), "groups", StaticManager.Level.ToString());
+            int index;
             // Twenty words are picked at random without repeats. Each pick is removed from the
             // copy, so the same word cannot be chosen twice. The group must hold at least 20
             // words, or the index into an empty list throws.
@@ -216,18 +216,18 @@ public class StudyEvent : MonoBehaviour
             {
                 // Random.Range with int arguments excludes the upper bound, so the index is always
                 // a valid position in the shrinking list.
-                sortWords = UnityEngine.Random.Range(0, strWordsCopy.Count);
+                index = UnityEngine.Random.Range(0, levelWords.Count);
                 // Words are appended, not assigned. Callers clear StaticManager.words first, as
                 // LearnNextUnit does, or the list keeps growing across levels.
-                StaticManager.words.Add(strWordsCopy[sortWords]);
-                strWordsCopy.RemoveAt(sortWords);
+                StaticManager.words.Add(levelWords[index]);
+                levelWords.RemoveAt(index);
             }
         }
         else
         {
-            dbAccess db1 = GetComponent<dbAccess>();
+            dbAccess db = GetComponent<dbAccess>();
             // In unsorted mode the whole group replaces the list in database order.
-            StaticManager.words = db1.AndroidReadDatabase(PlayerPrefs.GetString("vocabulary_book", "CET4") + ".db", PlayerPrefs.GetString("vocabulary_book", "CET4"), "groups", StaticManager.Level.ToString());
+            StaticManager.words = db.AndroidReadDatabase(PlayerPrefs.GetString("vocabulary_book", "CET4") + ".db", PlayerPrefs.GetString("vocabulary_book", "CET4"), "groups", StaticManager.Level.ToString());
         }
 
     }
@@ -333,10 +333,10 @@ public class StudyEvent : MonoBehaviour
         // counter is reset for the next word. A word answered right first time leaves no entry.
         if (m_errorClick > 0)
         {
-            StudyWordError strWord = new StudyWordError();
-            strWord.word = m_ExerciseWord.GetComponent<UILabel>().text;
-            strWord.errorCount = m_errorClick;
-            m_errorList.Add(strWord);
+            StudyWordError errorWord = new StudyWordError();
+            errorWord.word = m_ExerciseWord.GetComponent<UILabel>().text;
+            errorWord.errorCount = m_errorClick;
+            m_errorList.Add(errorWord);
             m_errorClick = 0;
         }
     }
@@ -469,15 +469,15 @@ public class StudyEvent : MonoBehaviour
         XmlNodeList nodeList = xmlDoc.SelectNodes("response/row");
         string totalPage = xmlDoc.SelectSingleNode("response/totalPage").InnerText;
         m_totalPage.GetComponent<UILabel>().text = "/ " + totalPage;
-        List<Words> lect = new List<Words>();
+        List<Words> pageWords = new List<Words>();
         foreach (XmlNode node in nodeList)
         {
-            Words cet = new Words();
-            cet.word = node.SelectSingleNode("Word").InnerText;
+            Words newWord = new Words();
+            newWord.word = node.SelectSingleNode("Word").InnerText;
             // Each word costs one more request to the dictionary service, made one after another,
             // so a page of 20 words waits on 21 responses.
-            string url1 = "http://dict-co.iciba.com/api/dictionary.php?w=" + cet.word + "&key=YOUR_ICIBA_API_KEY";
-            WWW wwwPron = new WWW(url1);
+            string dictionaryUrl = "http://dict-co.iciba.com/api/dictionary.php?w=" + newWord.word + "&key=YOUR_ICIBA_API_KEY";
+            WWW wwwPron = new WWW(dictionaryUrl);
             yield return wwwPron;
             XmlDocument xmlPron = new XmlDocument();
             xmlPron.XmlResolver = null;
@@ -525,46 +525,46 @@ public class StudyEvent : MonoBehaviour
                 {
                     def = def + posStr[i] + "+" + acceptationStr[i] + "@";
                 }
-                cet.def = def;
+                newWord.def = def;
             }
             else
             {
                 // The literal text "null" marks a missing field. ShowWordInformation checks
                 // pronunciation against it to hide the phonetics and sound button.
-                cet.def = "null";
+                newWord.def = "null";
             }
             if (pronStr.Count > 0)
             {
                 // The first ps and pron entries fill the first slot and the last entries fill the
                 // second; with one entry both slots hold the same value.
-                cet.pron1 = pronStr[0];
-                cet.pron2 = pronStr[pronStr.Count - 1];
+                newWord.pron1 = pronStr[0];
+                newWord.pron2 = pronStr[pronStr.Count - 1];
             }
             else
             {
-                cet.pron1 = "null";
-                cet.pron2 = "null";
+                newWord.pron1 = "null";
+                newWord.pron2 = "null";
             }
 
             if (audioStr.Count > 0)
             {
-                cet.audio1 = audioStr[0];
-                cet.audio2 = audioStr[audioStr.Count - 1];
+                newWord.audio1 = audioStr[0];
+                newWord.audio2 = audioStr[audioStr.Count - 1];
             }
             else
             {
-                cet.audio1 = "null";
-                cet.audio2 = "null";
+                newWord.audio1 = "null";
+                newWord.audio2 = "null";
             }
 
-            cet.remember = 2;
-            lect.Add(cet);
+            newWord.remember = 2;
+            pageWords.Add(newWord);
         }
         // A page past the server's total leaves the words and rows shown and the page label as
         // they are.
         if (int.Parse(totalPage) >= page)
         {
-            StaticManager.words = lect;
+            StaticManager.words = pageWords;
             // Each page is written to the local table only the first time it is fetched in a sync,
             // tracked by local_page, so paging back and forth does not add rows twice.
             if (PlayerPrefs.GetInt("local_page", 0) < page)
@@ -640,22 +640,22 @@ public class StudyEvent : MonoBehaviour
     /// <param name="page"></param>
     public void ForgetWordIphone(int page)
     {
-        List<Words> AllWords = new List<Words>();
+        List<Words> allWords = new List<Words>();
         // The offset is 20 × (page − 1): page 1 reads rows 0 to 19, and page 3 reads rows 40 to
         // 59.
-        List<ForgetWord> s = dbManager.Query<ForgetWord>("SELECT * " + " FROM " + " ForgetWord " + "LIMIT " + 20 * (page - 1) + ",20");
-        for (int i = 0; i < s.Count; i++)
+        List<ForgetWord> forgetWords = dbManager.Query<ForgetWord>("SELECT * " + " FROM " + " ForgetWord " + "LIMIT " + 20 * (page - 1) + ",20");
+        for (int i = 0; i < forgetWords.Count; i++)
         {
-            Words temp = new Words();
-            temp.word = s[i].word;
-            temp.pron1 = s[i].pron1;
-            temp.def = s[i].def;
-            temp.pron2 = s[i].pron2;
-            temp.audio1 = s[i].audio1;
-            temp.audio2 = s[i].audio2;
-            AllWords.Add(temp);
+            Words word = new Words();
+            word.word = forgetWords[i].word;
+            word.pron1 = forgetWords[i].pron1;
+            word.def = forgetWords[i].def;
+            word.pron2 = forgetWords[i].pron2;
+            word.audio1 = forgetWords[i].audio1;
+            word.audio2 = forgetWords[i].audio2;
+            allWords.Add(word);
         }
-        StaticManager.words = AllWords;
+        StaticManager.words = allWords;
     }
     /// <summary>
     /// 上一页
@@ -754,18 +754,18 @@ public class StudyEvent : MonoBehaviour
     #region 练习单词 ***********************************************************************
     private void ExerciseInstantiate()
     {
-        m_currentWrod++;
-        m_currentWordShow.GetComponent<UILabel>().text = m_currentWrod.ToString() + "/" + StaticManager.words.Count.ToString();
+        m_currentWordNumber++;
+        m_currentWordShow.GetComponent<UILabel>().text = m_currentWordNumber.ToString() + "/" + StaticManager.words.Count.ToString();
         m_ExerciseWord.GetComponent<UILabel>().text = StaticManager.ExerciseCurrentWord;
         // Seven answer choices are drawn without repeats from StaticManager.exercise, so that list
         // must hold at least seven items.
         for (int i = 0; i < 7; i++)
         {
-            int IndexSearch;
+            int index;
             // Each drawn explanation is removed so no choice appears twice on the screen.
-            IndexSearch = UnityEngine.Random.Range(0, StaticManager.exercise.Count);
-            m_ExerciseExplain[i].GetComponent<UILabel>().text = StaticManager.exercise[IndexSearch];
-            StaticManager.exercise.RemoveAt(IndexSearch);
+            index = UnityEngine.Random.Range(0, StaticManager.exercise.Count);
+            m_ExerciseExplain[i].GetComponent<UILabel>().text = StaticManager.exercise[index];
+            StaticManager.exercise.RemoveAt(index);
         }
 
     }
@@ -882,18 +882,16 @@ public class StudyEvent : MonoBehaviour
             xmlDoc.XmlResolver = null;
             xmlDoc.LoadXml(www.text);
             XmlNodeList nodeList = xmlDoc.SelectNodes("data/sent");
-            int i = 0;
             foreach (XmlNode node in nodeList)
             {
                 GameObject transformItem = Instantiate(Resources.Load("Prefabs/TransformItem")) as GameObject;
                 // The "<em>" highlight tags are turned into NGUI colour codes: the start becomes
                 // green [00ff00] and the end tag becomes [-].
-                string strTemp = node.SelectSingleNode("orig").InnerText.Trim().Replace("<em>", "[00ff00]");
-                transformItem.transform.FindChild("IllustrativeSentence").GetComponent<UILabel>().text = strTemp.Trim().Replace("</em>", "[-]") + "\n\n" + node.SelectSingleNode("trans").InnerText.Trim();
+                string sentence = node.SelectSingleNode("orig").InnerText.Trim().Replace("<em>", "[00ff00]");
+                transformItem.transform.FindChild("IllustrativeSentence").GetComponent<UILabel>().text = sentence.Trim().Replace("</em>", "[-]") + "\n\n" + node.SelectSingleNode("trans").InnerText.Trim();
                 transformItem.transform.parent = m_sentenceParent.transform;
                 transformItem.transform.localPosition = new Vector3(0, 0, 0);
                 transformItem.transform.localScale = new Vector3(1, 1, 1);
-                i++;
             }
             // A UITable is added to lay out the sentence items, which are all created at the
             // origin; the previous word's UITable goes, so only one is left.
@@ -1095,12 +1093,12 @@ public class StudyEvent : MonoBehaviour
         m_ExerciseEndWindow.SetActive(true);
         for (int i = 0; i < m_errorList.Count; i++)
         {
-            GameObject ErrorItem = Instantiate(Resources.Load("Prefabs/ErrorItem")) as GameObject;
-            ErrorItem.transform.parent = m_errorListParent.transform;
-            ErrorItem.transform.localPosition = new Vector3(0, 160 - ((float)i) * 60, 0);
-            ErrorItem.transform.localScale = new Vector3(1, 1, 1);
-            ErrorItem.transform.FindChild("word").GetComponent<UILabel>().text = m_errorList[i].word;
-            ErrorItem.transform.FindChild("errorCount").GetComponent<UILabel>().text = m_errorList[i].errorCount.ToString();
+            GameObject errorItem = Instantiate(Resources.Load("Prefabs/ErrorItem")) as GameObject;
+            errorItem.transform.parent = m_errorListParent.transform;
+            errorItem.transform.localPosition = new Vector3(0, 160 - i * 60, 0);
+            errorItem.transform.localScale = new Vector3(1, 1, 1);
+            errorItem.transform.FindChild("word").GetComponent<UILabel>().text = m_errorList[i].word;
+            errorItem.transform.FindChild("errorCount").GetComponent<UILabel>().text = m_errorList[i].errorCount.ToString();
         }
         // The level background is tinted when the level is not yet unlocked. For a logged-in user
         // this goes by the server pass level; for guests it goes by the local nouser_passlevel,
@@ -1120,7 +1118,7 @@ public class StudyEvent : MonoBehaviour
     public void ForgetWordStudyBack()
     {
         m_wrongCount = 0;
-        m_currentWrod = 0;
+        m_currentWordNumber = 0;
         m_errorList.Clear();
         m_wordWrongClick.GetComponent<UILabel>().text = "0";
         m_currentWordShow.GetComponent<UILabel>().text = "0/20";
@@ -1131,7 +1129,7 @@ public class StudyEvent : MonoBehaviour
     public void BackToBegin()
     {
         m_wrongCount = 0;
-        m_currentWrod = 0;
+        m_currentWordNumber = 0;
         m_errorList.Clear();
         m_continuePlay = false;
         m_wordWrongClick.GetComponent<UILabel>().text = "0";
@@ -1148,7 +1146,7 @@ public class StudyEvent : MonoBehaviour
     {
         m_continuePlay = false;    //连续播放
         m_wrongCount = 0;
-        m_currentWrod = 0;
+        m_currentWordNumber = 0;
         m_errorList.Clear();
         m_wordWrongClick.GetComponent<UILabel>().text = "0";
         m_currentWordShow.GetComponent<UILabel>().text = "0/20";
@@ -1193,7 +1191,7 @@ public class StudyEvent : MonoBehaviour
         {
             m_continuePlay = false;    //连续播放
             m_wrongCount = 0;
-            m_currentWrod = 0;
+            m_currentWordNumber = 0;
             m_errorList.Clear();
             m_wordWrongClick.GetComponent<UILabel>().text = "0";
             m_currentWordShow.GetComponent<UILabel>().text = "0/20";
@@ -1219,7 +1217,7 @@ public class StudyEvent : MonoBehaviour
     {
         m_continuePlay = false;    //连续播放
         m_wrongCount = 0;
-        m_currentWrod = 0;
+        m_currentWordNumber = 0;
         m_errorList.Clear();
         m_wordWrongClick.GetComponent<UILabel>().text = "0";
         m_currentWordShow.GetComponent<UILabel>().text = "0/20";
