@@ -58,7 +58,7 @@ public class GameEvent : MonoBehaviour {
 	public bool m_buttonMove = true;
 	
 	public List<ITEM> ReadItemData() {
-		List<ITEM> item = dbManager.Query<ITEM>(
+		List<ITEM> items = dbManager.Query<ITEM>(
 			"SELECT " +
 			" level, " +
 			" health, " +
@@ -71,7 +71,7 @@ public class GameEvent : MonoBehaviour {
 			"WHERE level = ?",
 			StaticManager.Level
 			);
-		return item;
+		return items;
 	}
 	
 	// 跳过按钮（道具）的响应
@@ -179,9 +179,9 @@ public class GameEvent : MonoBehaviour {
 			List<Words> wordlist = db.AndroidReadDatabase(PlayerPrefs.GetString("vocabulary_book", "CET4")+".db", PlayerPrefs.GetString("vocabulary_book", "CET4"), "groups", StaticManager.Level.ToString());
 			
 			for (int i=0;i<20;i++){
-				int num = Random.Range(0,wordlist.Count);
-				StaticManager.words.Add(wordlist[num]);
-				wordlist.RemoveAt(num);
+				int index = Random.Range(0,wordlist.Count);
+				StaticManager.words.Add(wordlist[index]);
+				wordlist.RemoveAt(index);
 			}
 		}
 		else{
@@ -256,11 +256,11 @@ public class GameEvent : MonoBehaviour {
 	
 	// 实例化游戏单词内容
 	public void InstantiateWordButton(){
-		GameObject game = Instantiate(Resources.Load("Prefabs/WordButtonWindow")) as GameObject;
+		GameObject wordButtonWindow = Instantiate(Resources.Load("Prefabs/WordButtonWindow")) as GameObject;
 		m_UIGame.transform.localPosition = new Vector3(0, 0, 0);
-		game.transform.parent = m_UIGame.transform;
-		game.transform.localPosition = new Vector3(0, 0, 0);
-		game.transform.localScale = new Vector3(1, 1, 1);
+		wordButtonWindow.transform.parent = m_UIGame.transform;
+		wordButtonWindow.transform.localPosition = new Vector3(0, 0, 0);
+		wordButtonWindow.transform.localScale = new Vector3(1, 1, 1);
 	}
 	
 	// 单词按钮切换

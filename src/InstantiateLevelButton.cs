@@ -6,12 +6,12 @@ public class InstantiateLevelButton : MonoBehaviour {
 	
 	void Start () {
 		for (int i=0;i<227;i++){
-			int x = i/5;
-			int y = i%5;
+			int row = i/5;
+			int column = i%5;
 			
 			GameObject level = Instantiate(Resources.Load("Prefabs/LevelButton")) as GameObject;
 			level.transform.parent = m_LevelButtonParent.transform;
-			level.transform.localPosition = new Vector3(-200+100*y, 290-109.5f*x, 0);
+			level.transform.localPosition = new Vector3(-200+100*column, 290-109.5f*row, 0);
 			level.transform.localScale = new Vector3(1, 1, 1);
 			
 			level.transform.FindChild("Label").GetComponent<UILabel>().text = (i+1).ToString();
@@ -55,10 +55,10 @@ public class InstantiateLevelButton : MonoBehaviour {
 	public void GameLevelUnlock(string level){
 		int num = int.Parse(level);
 		int count = 0;
-		foreach (Transform all in m_LevelButtonParent.transform) {
+		foreach (Transform button in m_LevelButtonParent.transform) {
 			count+=1;
 			if (count==num){
-				all.FindChild("LockSprite").gameObject.SetActive(false);
+				button.FindChild("LockSprite").gameObject.SetActive(false);
 			}
 		}
 	}

@@ -44,10 +44,10 @@ public class RankingEvent : MonoBehaviour {
 			obj.transform.localScale = new Vector3(1,1,1);
 			obj.transform.localPosition = new Vector3(249.5f, -30+i*(-1)*40, 0);
 			obj.transform.FindChild("number").GetComponent<UILabel>().text = (i+1).ToString();
-			Dictionary<string, object> jdContent = objectList[i] as Dictionary<string, object>;
+			Dictionary<string, object> entry = objectList[i] as Dictionary<string, object>;
 			
-			obj.transform.FindChild("name").GetComponent<UILabel>().text = jdContent["username"].ToString();
-			obj.transform.FindChild("score").GetComponent<UILabel>().text = jdContent["score"].ToString();
+			obj.transform.FindChild("name").GetComponent<UILabel>().text = entry["username"].ToString();
+			obj.transform.FindChild("score").GetComponent<UILabel>().text = entry["score"].ToString();
 		}		
 		
 		m_loadingIcon.SetActive(false);

@@ -11,13 +11,13 @@ public class WordButtonInstantiate : MonoBehaviour {
 	void Start () {
 		for(int i=0; i<m_WordExplain.Length; i++){
 			if(StaticManager.explain.Count > 0){
-				int index_1 = UnityEngine.Random.Range(0, StaticManager.explain.Count);
-				m_WordExplain[i].GetComponent<UILabel>().text = StaticManager.explain[index_1];
-				StaticManager.explain.RemoveAt(index_1);
+				int index = UnityEngine.Random.Range(0, StaticManager.explain.Count);
+				m_WordExplain[i].GetComponent<UILabel>().text = StaticManager.explain[index];
+				StaticManager.explain.RemoveAt(index);
 			}else{
-				int index_2 = UnityEngine.Random.Range(0, StaticManager.explain_2.Count);
-				m_WordExplain[i].GetComponent<UILabel>().text = StaticManager.explain_2[index_2];
-				StaticManager.explain_2.RemoveAt(index_2);
+				int index = UnityEngine.Random.Range(0, StaticManager.explain_2.Count);
+				m_WordExplain[i].GetComponent<UILabel>().text = StaticManager.explain_2[index];
+				StaticManager.explain_2.RemoveAt(index);
 			}
 		}
 	}
